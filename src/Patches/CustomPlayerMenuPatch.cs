@@ -45,11 +45,14 @@ namespace hunterlib.Patches
             
             var NumberOption = Object.FindObjectOfType<NumberOption>();
             var ToggleOption = Object.FindObjectOfType<ToggleOption>();
-            var childrenArray = new OptionBehaviour[GameOptionMenuPatch.instance.Children.Count +
+            var gameChildren = GameOptionMenuPatch.instance.Children.Where(child =>
+                Classes.CustomNumberOption.AllNumberOptions.All(option => option.NumberOption != child) &&
+                Classes.CustomToggleOption.AllToggleOptions.All(option => option.ToggleOption != child)).ToArray();
+            var childrenArray = new OptionBehaviour[gameChildren.Length +
                                                     Classes.CustomNumberOption.AllNumberOptions.Count +
                                                     Classes.CustomToggleOption.AllToggleOptions.Count];
 
-            GameOptionMenuPatch.instance.Children.ToArray().CopyTo(childrenArray, 0);
+            gameChildren.CopyTo(childrenArray, 0);
             for (var index = 0; index < Classes.CustomNumberOption.AllNumberOptions.Count; index++)
             {
                 var cn = Classes.CustomNumberOption.AllNumberOptions[index];
