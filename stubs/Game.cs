@@ -11,12 +11,6 @@ using UnityEngine;
 public class OptionBehaviour : MonoBehaviour
 {
     public TextMeshPro TitleText = new TextMeshPro();
-
-    protected override void CopyParts()
-    {
-        base.CopyParts();
-        TitleText = Instantiate(TitleText);
-    }
 }
 
 public class NumberOption : OptionBehaviour
@@ -30,12 +24,6 @@ public class NumberOption : OptionBehaviour
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Decrease() => Value--;
-
-    protected override void CopyParts()
-    {
-        base.CopyParts();
-        ValueText = Instantiate(ValueText);
-    }
 }
 
 public class ToggleOption : OptionBehaviour
@@ -45,12 +33,6 @@ public class ToggleOption : OptionBehaviour
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Toggle() => CheckMark.enabled = !CheckMark.enabled;
-
-    protected override void CopyParts()
-    {
-        base.CopyParts();
-        CheckMark = Instantiate(CheckMark);
-    }
 }
 
 public class GameOptionsMenu : MonoBehaviour

@@ -2,6 +2,7 @@
 // kept in a list so that FindObjectOfType finds them, and Instantiate makes an independent copy.
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -17,14 +18,18 @@ namespace UnityEngine
         {
             var copy = (T) original.MemberwiseClone();
             Live.Add(copy);
-            copy.CopyParts();
+            // The copy gets its own parts (game object, transform, texts, sprites) instead of the original's.
+            foreach (var field in copy.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (field.GetValue(copy) is Object part) field.SetValue(copy, Instantiate(part));
+                if (field.GetValue(copy) is Transform transform)
+                    field.SetValue(copy, new Transform { position = transform.position });
+            }
+
             return copy;
         }
 
         public static void Destroy(Object obj) => Live.Remove(obj);
-
-        // Gives a fresh copy its own parts instead of the original's.
-        protected virtual void CopyParts() { }
     }
 
     public class GameObject : Object
@@ -55,12 +60,6 @@ namespace UnityEngine
             }
 
             return null;
-        }
-
-        protected override void CopyParts()
-        {
-            gameObject = Instantiate(gameObject);
-            transform = new Transform { position = transform.position };
         }
     }
 
