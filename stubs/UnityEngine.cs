@@ -29,7 +29,8 @@ namespace UnityEngine
             return copy;
         }
 
-        public static void Destroy(Object obj) => Live.Remove(obj);
+        // A game object goes with its components, as in the engine.
+        public static void Destroy(Object obj) => Live.RemoveAll(o => o == obj || o is Component c && c.gameObject == obj);
     }
 
     public class GameObject : Object

@@ -19,7 +19,7 @@ namespace hunterlib.Patches
                     option.NumberOption.gameObject.SetActive(false);
                     if (destroy)
                     {
-                        Object.Destroy(option.NumberOption);
+                        Object.Destroy(option.NumberOption.gameObject);
                         option.NumberOption = null;
                     }
                 }
@@ -32,7 +32,7 @@ namespace hunterlib.Patches
                     option.ToggleOption.gameObject.SetActive(false);
                     if (destroy)
                     {
-                        Object.Destroy(option.ToggleOption);
+                        Object.Destroy(option.ToggleOption.gameObject);
                         option.ToggleOption = null;
                     }
                 }
