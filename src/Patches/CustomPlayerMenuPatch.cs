@@ -83,14 +83,14 @@ namespace hunterlib.Patches
 
         [HarmonyPostfix]
         [HarmonyPatch(nameof(CustomPlayerMenu.Close))]
-        public static void Postfix1()
+        public static void ClosePostfix()
         {
             deleteOptions(true);
         }
 
         [HarmonyPrefix]
         [HarmonyPatch(nameof(CustomPlayerMenu.OpenTab))]
-        public static void Prefix1(GameObject __0)
+        public static void OpenTabPrefix(GameObject __0)
         {
             if (__0.name == "GameGroup" &&
                 GameOptionMenuPatch.instance != null)

@@ -11,7 +11,7 @@ namespace hunterlib.Patches
 
         [HarmonyPostfix]
         [HarmonyPatch(nameof(GameOptionsMenu.Start))]
-        public static void Postfix1(GameOptionsMenu __instance)
+        public static void StartPostfix(GameOptionsMenu __instance)
         {
             instance = __instance;
             CustomPlayerMenuPatch.AddOptions();
@@ -19,7 +19,7 @@ namespace hunterlib.Patches
 
         [HarmonyPostfix]
         [HarmonyPatch(nameof(GameOptionsMenu.Update))]
-        public static void Postfix2(GameOptionsMenu __instance)
+        public static void UpdatePostfix(GameOptionsMenu __instance)
         {
             var optionBehaviourBefore =
                 __instance.Children[

@@ -7,7 +7,7 @@ namespace hunterlib.Patches
     {
         [HarmonyPostfix]
         [HarmonyPatch(nameof(GameOptionsData.ToHudString))]
-        public static void Postfix1(GameOptionsData __instance, ref string __result)
+        public static void ToHudStringPostfix(GameOptionsData __instance, ref string __result)
         {
             DestroyableSingleton<HudManager>.Instance.GameSettings.fontSize = 2f * HunterPlugin.HudScale;
             if (!HunterPlugin.DrawHudString) return;

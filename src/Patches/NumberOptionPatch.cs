@@ -9,7 +9,7 @@ namespace hunterlib.Patches
     {
         [HarmonyPrefix]
         [HarmonyPatch(nameof(NumberOption.Increase))]
-        public static bool Prefix1(NumberOption __instance)
+        public static bool IncreasePrefix(NumberOption __instance)
         {
             foreach (var option in Classes.CustomNumberOption.AllNumberOptions)
             {
@@ -34,7 +34,7 @@ namespace hunterlib.Patches
 
         [HarmonyPrefix]
         [HarmonyPatch(nameof(NumberOption.Decrease))]
-        public static bool Prefix2(NumberOption __instance)
+        public static bool DecreasePrefix(NumberOption __instance)
         {
             foreach (var option in Classes.CustomNumberOption.AllNumberOptions)
             {
