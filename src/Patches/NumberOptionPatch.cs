@@ -21,7 +21,7 @@ namespace hunterlib.Patches
                     option.NumberOption.Value = option.Value;
                     option.NumberOption.ValueText.text = option.Value.ToString();
                     var writer = AmongUsClient.Instance.StartRpc(PlayerControl.LocalPlayer.NetId,
-                        (byte) 254, SendOption.Reliable);
+                        254, SendOption.Reliable);
                     writer.Write(option.Name);
                     writer.Write(option.Value);
                     writer.EndMessage();
@@ -46,7 +46,7 @@ namespace hunterlib.Patches
                     option.NumberOption.Value = option.Value;
                     option.NumberOption.ValueText.text = option.Value.ToString();
                     var writer = AmongUsClient.Instance.StartRpc(PlayerControl.LocalPlayer.NetId,
-                        (byte) 254, SendOption.Reliable);
+                        254, SendOption.Reliable);
                     writer.Write(option.Name);
                     writer.Write(option.Value);
                     writer.EndMessage();

@@ -18,7 +18,7 @@ namespace hunterlib.Patches
                     option.ToggleOption.oldValue = option.Value;
                     option.ToggleOption.CheckMark.enabled = option.Value;
                     var writer = AmongUsClient.Instance.StartRpc(PlayerControl.LocalPlayer.NetId,
-                        (byte) 254, SendOption.Reliable);
+                        254, SendOption.Reliable);
                     writer.Write(option.Name);
                     writer.Write(option.Value);
                     writer.EndMessage();

@@ -22,8 +22,7 @@ namespace hunterlib.Patches.Net
             foreach (var option in Classes.CustomToggleOption.AllToggleOptions)
             {
                 if (option.Name != name) continue;
-                var val = __1.ReadBoolean();
-                option.Value = val;
+                option.Value = __1.ReadBoolean();
             }
         }
     }
@@ -40,7 +39,7 @@ namespace hunterlib.Patches.Net
                     foreach (var option in Classes.CustomNumberOption.AllNumberOptions)
                     {
                         var writer = AmongUsClient.Instance.StartRpc(PlayerControl.LocalPlayer.NetId,
-                            (byte) 254, SendOption.Reliable);
+                            254, SendOption.Reliable);
                         writer.Write(option.Name);
                         writer.Write(option.Value);
                         writer.EndMessage();
@@ -49,7 +48,7 @@ namespace hunterlib.Patches.Net
                     foreach (var option in Classes.CustomToggleOption.AllToggleOptions)
                     {
                         var writer = AmongUsClient.Instance.StartRpc(PlayerControl.LocalPlayer.NetId,
-                            (byte) 254, SendOption.Reliable);
+                            254, SendOption.Reliable);
                         writer.Write(option.Name);
                         writer.Write(option.Value);
                         writer.EndMessage();
