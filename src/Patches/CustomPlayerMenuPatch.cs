@@ -43,8 +43,8 @@ namespace hunterlib.Patches
         {
             if (!AmongUsClient.Instance.AmHost) return;
             
-            var NumberOption = Object.FindObjectOfType<NumberOption>();
-            var ToggleOption = Object.FindObjectOfType<ToggleOption>();
+            var numberOptionTemplate = Object.FindObjectOfType<NumberOption>();
+            var toggleOptionTemplate = Object.FindObjectOfType<ToggleOption>();
             var gameChildren = GameOptionMenuPatch.instance.Children.Where(child =>
                 Classes.CustomNumberOption.AllNumberOptions.All(option => option.NumberOption != child) &&
                 Classes.CustomToggleOption.AllToggleOptions.All(option => option.ToggleOption != child)).ToArray();
@@ -56,7 +56,7 @@ namespace hunterlib.Patches
             for (var index = 0; index < Classes.CustomNumberOption.AllNumberOptions.Count; index++)
             {
                 var cn = Classes.CustomNumberOption.AllNumberOptions[index];
-                if (cn.NumberOption == null) cn.NumberOption = Object.Instantiate(NumberOption);
+                if (cn.NumberOption == null) cn.NumberOption = Object.Instantiate(numberOptionTemplate);
                 cn.NumberOption.gameObject.SetActive(true);
                 cn.NumberOption.TitleText.text = cn.Name;
                 cn.NumberOption.Value = cn.Value;
@@ -67,7 +67,7 @@ namespace hunterlib.Patches
             for (var index = 0; index < Classes.CustomToggleOption.AllToggleOptions.Count; index++)
             {
                 var ct = Classes.CustomToggleOption.AllToggleOptions[index];
-                if (ct.ToggleOption == null) ct.ToggleOption = Object.Instantiate(ToggleOption);
+                if (ct.ToggleOption == null) ct.ToggleOption = Object.Instantiate(toggleOptionTemplate);
                 ct.ToggleOption.gameObject.SetActive(true);
                 ct.ToggleOption.TitleText.text = ct.Name;
                 ct.ToggleOption.oldValue = ct.Value;
